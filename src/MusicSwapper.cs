@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no behaviour; the class name differs from the file name.
+/// </summary>
+public class MusicSwapper : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
