@@ -72,7 +72,7 @@ public class Bounce_old : MonoBehaviour
         // delta is never read.
         delta = value / duration;
 
-        Vector3 initialVelocity = rb.velocity;
+        Vector3 initialVelocity = pushDir * pushForce;
 
         //lissen for changes in the bounce
         for (float t = 0; t < duration; t += Time.deltaTime)

@@ -67,13 +67,14 @@ public class CameraSwitcher : MonoBehaviour
     private void SkipCutscene()
     {
         // Stop the animation
-        animator.StopPlayback();
+        animator.enabled = false;
 
         // Reset the camera position and rotation to their initial values
         cutsceneCamera.transform.position = initialCameraPosition;
         cutsceneCamera.transform.rotation = initialCameraRotation;
 
-        // Invoke the switching of cameras immediately
+        // Invoke the switching of cameras immediately, in place of the one at the clip's end
+        StopAllCoroutines();
         StartCoroutine(SwitchCameras(0));
     }
 
@@ -101,8 +102,8 @@ public class CameraSwitcher : MonoBehaviour
     }
 
     /// <summary>
-    /// Re-enables movement and swaps cameras after `duration` seconds; a duration of 0 still waits
-    /// one frame.
+    /// Re-enables movement and swaps cameras after `duration` seconds, then turns this switcher
+    /// off; a duration of 0 still waits one frame.
     /// </summary>
     private IEnumerator SwitchCameras(float duration)
     {
@@ -117,5 +118,8 @@ public class CameraSwitcher : MonoBehaviour
         // Switch cameras
         cutsceneCamera.enabled = false;
         playerCamera.enabled = true;
+
+        // The cutscene is over, so Space no longer skips it
+        enabled = false;
     }
 }

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Records the player's transform on contact. It stores the live transform, not a copy, so it
-/// follows the player after this point.
+/// Records this checkpoint's transform when the player touches it, so its position stays saved.
 /// </summary>
 public class CheckpointManager : MonoBehaviour
 {
@@ -18,7 +17,7 @@ public class CheckpointManager : MonoBehaviour
     {
         if (collision.gameObject.CompareTag("Player"))
         {
-            lastCheckpoint = collision.transform;
+            lastCheckpoint = transform;
             Debug.Log("Checkpoint reached! Position saved.");
             Debug.Log(lastCheckpoint.position);
             Debug.Log(lastCheckpoint.rotation);

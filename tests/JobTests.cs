@@ -210,8 +210,9 @@ public class JobTests : IDisposable
 
         player.transform.position = V(1, 0, 0);
         Engine.Step();
-        Assert.Same(player.transform, checkpoint.lastCheckpoint);
         Assert.Equal(1, Count("Checkpoint reached! Position saved."));
+        player.transform.position = V(9, 0, 0);
+        Assert.Equal(V(0, 0, 0), checkpoint.lastCheckpoint.position);
     }
 
     [Fact]

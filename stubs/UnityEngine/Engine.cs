@@ -19,7 +19,7 @@ namespace UnityEngine
         internal static int frame;
         internal static string sceneToLoad;
         private static readonly List<(MonoBehaviour owner, string method, float due, float repeat)> invokes = new();
-        private static readonly List<(MonoBehaviour owner, IEnumerator routine, float due, int frame)> coroutines = new();
+        internal static readonly List<(MonoBehaviour owner, IEnumerator routine, float due, int frame)> coroutines = new();
         private static readonly List<(GameObject target, float due)> destroys = new();
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new();
 
@@ -378,6 +378,8 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
 
         public void StartCoroutine(IEnumerator routine) => Engine.Resume(this, routine);
+
+        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
     }
 
     public class ScriptableObject : Object

@@ -52,10 +52,6 @@ namespace UnityEngine
         public void PlayInFixedTime(string stateName)
         {
         }
-
-        public void StopPlayback()
-        {
-        }
     }
 
     public class Camera : Behaviour
