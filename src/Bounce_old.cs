@@ -68,10 +68,6 @@ public class Bounce_old : MonoBehaviour
         playerMovement.canMove = false;
         //prevent wind up
 
-        float delta = 0;
-        // delta is never read.
-        delta = value / duration;
-
         Vector3 initialVelocity = pushDir * pushForce;
 
         //lissen for changes in the bounce
