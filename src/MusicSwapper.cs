@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Empty component with no behaviour; the class name differs from the file name.
+/// Empty component with no behaviour.
 /// </summary>
 public class MusicSwapper : MonoBehaviour
 {
